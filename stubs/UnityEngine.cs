@@ -257,11 +257,13 @@ namespace UnityEngine {
 		public AndroidJavaObject(string path) => this.path = path;
 
 		public T GetStatic<T>(string fieldName) => Reach<T>(path + "." + fieldName);
-		public T CallStatic<T>(string methodName, params object[] args) => Reach<T>(path + "." + methodName + "(" + string.Join(", ", args) + ")");
-		public void CallStatic(string methodName, params object[] args) => Reach<object>(path + "." + methodName + "(" + string.Join(", ", args) + ")");
-		public void Call(string methodName, params object[] args) => Reach<object>(path + "." + methodName + "(" + string.Join(", ", args) + ")");
+		public T CallStatic<T>(string methodName, params object[] args) => Reach<T>(Called(methodName, args));
+		public void CallStatic(string methodName, params object[] args) => Reach<object>(Called(methodName, args));
+		public void Call(string methodName, params object[] args) => Reach<object>(Called(methodName, args));
 		public override string ToString() => path;
 		public void Dispose() { }
+
+		string Called(string methodName, object[] args) => path + "." + methodName + "(" + string.Join(", ", args) + ")";
 
 		static T Reach<T>(string path) {
 			Debug.Log("android " + path);
@@ -293,12 +295,14 @@ namespace UnityEngine {
 
 		public static void Frame() {
 			if (quit) return;
-			foreach (var b in Behaviours().Where(b => !b.started)) {
+			// what is made during this frame starts on the next one
+			var behaviours = objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+			foreach (var b in behaviours.Where(b => !b.started)) {
 				b.started = true;
 				Call(b, "Start");
 			}
-			foreach (var b in Behaviours()) if (b && b.gameObject.activeSelf) Call(b, "Update");
-			foreach (var b in Behaviours()) if (b) b.RunInvokes();
+			foreach (var b in behaviours) if (b && b.gameObject.activeSelf) Call(b, "Update");
+			foreach (var b in behaviours) if (b) b.RunInvokes();
 			frames++;
 			if (pending != null) Load(pending);
 		}
@@ -325,8 +329,6 @@ namespace UnityEngine {
 			Input.up = false;
 			Input.touches = new Touch[0];
 		}
-
-		static List<MonoBehaviour> Behaviours() => objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
 
 		internal static void Call(object target, string method) => target.GetType()
 			.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
