@@ -1,9 +1,5 @@
 using UnityEngine;
 
+// Manager adds it to each bonus digit
 public class BonusMove : MonoBehaviour {
-
-	// iTween calls this when the bonus digit has floated up
-	void bonusEnd () {
-		Destroy(gameObject);
-	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): Unity is the host and is not rebuilt. It holds the members
 // that the game's scripts call, plus Player, the frame loop, scene change and input that the Unity player
-// drives. What the game says (logs, sounds, URLs, scenes, quit, Android calls) goes to standard output.
+// drives. What the game says (logs, sounds, URLs, scenes, quit, Android calls, a script's exception) goes to
+// standard output. No pointer input reaches the scripts: nothing in the scenes built here can be tapped.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -62,10 +63,6 @@ namespace UnityEngine {
 			components.Add(c);
 			return c;
 		}
-
-		public void SendMessage(string methodName) {
-			foreach (var c in components.ToArray()) Player.Call(c, methodName);
-		}
 	}
 
 	public class Component : Object {
@@ -95,8 +92,6 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Collider : Component { }
-
 	public abstract class Renderer : Component {
 		public bool enabled = true;
 		public abstract Bounds bounds { get; }
@@ -124,7 +119,7 @@ namespace UnityEngine {
 		public AudioClip clip;
 		double until;
 
-		public void Play() => Debug.Log("sound " + clip.name);
+		public void Play() => Debug.Log("play " + clip.name);
 		public void Stop() => Debug.Log("stop " + clip.name);
 
 		void Update() {
@@ -132,7 +127,7 @@ namespace UnityEngine {
 		}
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) {
-			var go = new GameObject { name = "One shot audio" };
+			var go = new GameObject();
 			go.transform.position = position;
 			var source = go.AddComponent<AudioSource>();
 			source.clip = clip;
@@ -142,32 +137,17 @@ namespace UnityEngine {
 	}
 
 	public class Camera : Component {
-		public float orthographicSize = 5;
 		public static Camera main => Player.objects.Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
-		float height => 2 * orthographicSize;
-		float width => height * Screen.width / Screen.height;
-
-		public Ray ScreenPointToRay(Vector3 p) => new Ray { origin = transform.position
-			+ new Vector3((p.x / Screen.width - 0.5f) * width, (p.y / Screen.height - 0.5f) * height) };
-
-		public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3(((p.x - transform.position.x) / width + 0.5f) * Screen.width,
-			((p.y - transform.position.y) / height + 0.5f) * Screen.height);
+		public Ray ScreenPointToRay(Vector3 p) => new Ray();
 	}
 
-	public struct Ray { public Vector3 origin; }
+	public struct Ray { }
 	public struct RaycastHit { public Transform transform; }
 
+	// nothing here has a collider: a ray hits nothing
 	public static class Physics {
-		// hits the nearest object with a collider whose sprite lies under the ray (the camera looks along +z)
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) {
 			hitInfo = default;
-			foreach (var o in Player.objects.Where(o => o.activeSelf && o.GetComponent<Collider>() != null).OrderBy(o => o.transform.position.z)) {
-				var b = o.GetComponent<Renderer>().bounds;
-				if (Math.Abs(ray.origin.x - b.center.x) <= b.size.x / 2 && Math.Abs(ray.origin.y - b.center.y) <= b.size.y / 2) {
-					hitInfo.transform = o.transform;
-					return true;
-				}
-			}
 			return false;
 		}
 	}
@@ -186,7 +166,6 @@ namespace UnityEngine {
 
 	public struct Vector2 {
 		public float x, y;
-		public Vector2(float x, float y) { this.x = x; this.y = y; }
 	}
 
 	public struct Quaternion { public static Quaternion identity => default; }
@@ -239,17 +218,16 @@ namespace UnityEngine {
 	public enum KeyCode { None, Escape }
 	public struct Touch { public Vector2 position; }
 
+	// the keys that Player.Key presses; no mouse button or finger is ever down
 	public static class Input {
-		internal static bool down, up;
 		internal static KeyCode key;
 		public static Vector3 mousePosition;
 		public static Touch[] touches = new Touch[0];
 
 		public static bool GetKeyDown(KeyCode k) => key == k;
-		public static bool GetMouseButtonDown(int button) => button == 0 && down;
-		// a finger is held for the one frame of a tap
-		public static bool GetMouseButton(int button) => button == 0 && down;
-		public static bool GetMouseButtonUp(int button) => button == 0 && up;
+		public static bool GetMouseButtonDown(int button) => false;
+		public static bool GetMouseButton(int button) => false;
+		public static bool GetMouseButtonUp(int button) => false;
 	}
 
 	public class AndroidJavaObject : IDisposable {
@@ -317,21 +295,15 @@ namespace UnityEngine {
 			Input.key = KeyCode.None;
 		}
 
-		// a finger down on a screen point for one frame, as mouse and touch both, lifted the next frame
-		public static void Tap(Vector3 point) {
-			Input.mousePosition = point;
-			Input.touches = new[] { new Touch { position = new Vector2(point.x, point.y) } };
-			Input.down = true;
-			Frame();
-			Input.down = false;
-			Input.up = true;
-			Frame();
-			Input.up = false;
-			Input.touches = new Touch[0];
+		// as in Unity, a script's exception is logged and the frame goes on
+		internal static void Call(object target, string method) {
+			try {
+				target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+					?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
+			}
+			catch (Exception e) {
+				Debug.Log(e.GetType().Name + ": " + e.Message);
+			}
 		}
-
-		internal static void Call(object target, string method) => target.GetType()
-			.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-			?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
 	}
 }

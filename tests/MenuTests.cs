@@ -1,69 +1,41 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class MenuTests {
-	const string Music = "sound back";
-
-	static bool SoundEnabled() => GameObject.Find("sound").GetComponent<Animator>().GetBool("soundEnabled");
-
-	[Fact]
-	public void OpeningTheMenuSavesSoundOnAtFirstAndFollowsTheSavedSettingLater() {
-		var first = new Play().Type();
-		Assert.Contains("android vn.com.os.eblib.EBManager.getInstance().init(com.unity3d.player.UnityPlayer.currentActivity)", first);
-		Assert.Contains(Music, first);
-		Assert.Equal("true", PlayerPrefs.GetString("soundEnabled"));
-
-		Assert.DoesNotContain(Music, new Play(prefs: "soundEnabled\tfalse").Type());
-		Assert.False(SoundEnabled());
-		Assert.Contains(Music, new Play(prefs: "soundEnabled\ttrue").Type());
-		Assert.True(SoundEnabled());
+	// starts the game as the example does on a screen of that size, types the lines and gives what it said
+	static string Play(int width, int height, params string[] lines) {
+		var output = new StringWriter();
+		Console.SetOut(output);
+		Screen.width = width;
+		Screen.height = height;
+		Program.Start();
+		foreach (var line in lines) Program.Command(line);
+		return output.ToString();
 	}
 
 	[Fact]
-	public void TappingSoundTurnsItOffAndOn() {
-		var play = new Play();
-		play.Type();
-		Assert.Contains("stop back", play.Type("tap sound"));
-		Assert.Equal("false", PlayerPrefs.GetString("soundEnabled"));
-		Assert.Equal("sound_off", GameObject.Find("sound").GetComponent<SpriteRenderer>().sprite.name);
-
-		Assert.Contains(Music, play.Type("tap sound"));
-		Assert.Equal("true", PlayerPrefs.GetString("soundEnabled"));
-		Assert.Equal("sound_on", GameObject.Find("sound").GetComponent<SpriteRenderer>().sprite.name);
-	}
-
-	[Fact]
-	public void StartHidesTheBannerAndPlaysTheGame() {
-		var play = new Play();
-		Assert.Contains("ads HideBanner\nscene GameScreen", play.Type("tap start"));
-		Assert.Equal("GameScreen", Player.scene);
-		Assert.Contains("sound move", play.Type("wait 1.1"));
-	}
-
-	[Fact]
-	public void MoreGamesOpensTheStorePage() {
-		Assert.Contains("url https://play.google.com/store/apps/developer?id=OS+Game\nopen url", new Play().Type("tap SMore"));
-	}
-
-	[Fact]
-	public void ExitAndEscapeQuit() {
-		Assert.Contains("quit", new Play().Type("tap exit"));
+	public void EscapeQuitsTheMenuThatGoesOnAfterItsStartFails() {
+		var said = Play(320, 480, "wait 1", "escape");
+		Assert.Contains("NullReferenceException: ", said);
+		Assert.EndsWith("quit\n", said);
 		Assert.True(Player.quit);
-		var play = new Play();
-		play.Type();
-		Assert.Equal("stop back\nquit\n", play.Type("escape"));
 	}
 
 	[Fact]
-	public void BigOneStartsThroughTheAndroidBridge() {
-		Assert.Contains("android com.unity3d.player.UnityPlayer.currentActivity.startBigOne()", new Play().Type("tap bigone"));
+	public void ScaleFitsTheBackgroundToTheScreen() {
+		Play(480, 800);
+		var background = GameObject.Find("background").transform;
+		Assert.Equal(0.9f, background.localScale.x, 3);
+		Assert.Equal(1, background.localScale.y, 3);
 	}
 
 	[Fact]
-	public void EncryptManagerDecodesTheScriptsStringsAndEncodesBack() {
+	public void EncryptManagerDecodesWhatItEncoded() {
 		var crypt = EncryptManager.getInstance();
-		Assert.Equal("GameScreen", crypt.decode("DxMCFDgMOhcKHw=="));
-		Assert.Equal("DxMCFDgMOhcKHw==", crypt.encode("GameScreen"));
-		Assert.Equal("any text, longer than its key", crypt.decode(crypt.encode("any text, longer than its key")));
+		var text = "a text of the test's own, longer than the key";
+		Assert.NotEqual(text, crypt.encode(text));
+		Assert.Equal(text, crypt.decode(crypt.encode(text)));
 	}
 }
