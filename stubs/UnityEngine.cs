@@ -37,7 +37,6 @@ namespace UnityEngine {
 				go.transform.destroyed = true;
 				foreach (var c in go.components) c.destroyed = true;
 			}
-			else if (o is Component c) c.gameObject.components.Remove(c);
 			o.destroyed = true;
 		}
 	}
@@ -174,8 +173,7 @@ namespace UnityEngine {
 	public static class Screen { public static int width = 320, height = 480; }
 
 	public static class Random {
-		public static System.Random source = new();
-		public static int Range(int min, int max) => source.Next(min, max);
+		public static int Range(int min, int max) => System.Random.Shared.Next(min, max);
 	}
 
 	public static class Debug {
@@ -184,7 +182,7 @@ namespace UnityEngine {
 
 	// kept in a file between runs, each value written as it is set
 	public static class PlayerPrefs {
-		public static string path = "PlayerPrefs.txt";
+		const string path = "PlayerPrefs.txt";
 
 		static Dictionary<string, string> Read() => File.Exists(path)
 			? File.ReadAllLines(path).Select(l => l.Split('\t', 2)).ToDictionary(p => p[0], p => p[1]) : new();
