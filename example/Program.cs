@@ -33,8 +33,8 @@ public static class Program {
 		case "escape":
 			Player.Key(KeyCode.Escape);
 			break;
-		case "wait":
-			Player.Run(float.Parse(words.Last(), CultureInfo.InvariantCulture));
+		case "wait" when float.TryParse(words.Last(), NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds):
+			Player.Run(seconds);
 			break;
 		case "show":
 			Console.WriteLine(Player.scene);

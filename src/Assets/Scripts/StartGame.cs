@@ -106,7 +106,7 @@ public class StartGame : MonoBehaviour {
                 else if (hit.transform.gameObject.name.StartsWith(EncryptManager.getInstance().decode("Gz8AAw4="))) {
                     OnMore();
                 }
-                else if (hit.transform.gameObject.name.StartsWith(EncryptManager.getInstance().decode("KhsIHgUK"))) {
+                else if (hit.transform.gameObject.name.StartsWith(EncryptManager.getInstance().decode("KhsIHgUK")) && Application.platform == RuntimePlatform.Android) {
                     using (AndroidJavaClass jc2 = new AndroidJavaClass(EncryptManager.getInstance().decode("Kx0CXx4BIQYWQg9BOB4OCA4dZicBGB8WGB4OCA4d")))
                     {
                         using (AndroidJavaObject ojmm = jc2.GetStatic<AndroidJavaObject>(EncryptManager.getInstance().decode("KwcdAw4BPDMMBQIZIQYW")))
