@@ -108,12 +108,12 @@ public class Manager : MonoBehaviour {
 		
 		//random
 		if(nextObjectId==-1){
-			curObjectId=Random.Range(1,initI);
-			nextObjectId=Random.Range(1,initI);
+			curObjectId=Random.Range(1,20);
+			nextObjectId=Random.Range(1,20);
 		}
 		else{
 			curObjectId=nextObjectId;
-			nextObjectId=Random.Range(1,initI);
+			nextObjectId=Random.Range(1,20);
 		}
 		
 		
@@ -243,9 +243,9 @@ public class Manager : MonoBehaviour {
 		case 10 :
 			return 7;
 		case 11 :
-			return nextI;
+			return 11;
 		case 12 :
-			return nextJ;
+			return 13;
 		case 13 :
 			return 14;
 		case 14 :
@@ -415,7 +415,7 @@ public class Manager : MonoBehaviour {
 		}
 		for(int i=0;i<numH;i++){
 			gridObjects[i,0]=dummy;
-			gridObjects[i,nextI]=dummy;
+			gridObjects[i,(int)numW-1]=dummy;
 		}
 	}
 	
