@@ -70,7 +70,7 @@ public class Manager : MonoBehaviour {
 	public bool isEndRight=true;
 	public bool isEndCircle=true;
 	
-	private int numAn;
+	private int numClearedRows;
 	
 	void Start (){
 		
@@ -128,13 +128,13 @@ public class Manager : MonoBehaviour {
 		
 		for(int i=0;i<4;i++){
 			int temp=GetTetrisValue(curObjectId)[i];
-			int tempNextI=GetTetrisValue(nextObjectId)[i];
+			int tempNext=GetTetrisValue(nextObjectId)[i];
 			
 			int gridI=curI-(temp/4);
 			int gridJ=curJ+(temp%4);
 			
-			int nexI=nextI-(tempNextI/4);
-			int nexJ=nextJ+(tempNextI%4);
+			int nexI=nextI-(tempNext/4);
+			int nexJ=nextJ+(tempNext%4);
 			
 			if(nexI<minNextI){
 				minNextI=nexI;
@@ -381,7 +381,7 @@ public class Manager : MonoBehaviour {
 	}
 	
 	
-	private void showBonus(int bonus,Vector3 anPos){
+	private void showBonus(int bonus,Vector3 bonusPos){
 		ArrayList gValues=new ArrayList();
 		
 		while(bonus>0){
@@ -392,10 +392,10 @@ public class Manager : MonoBehaviour {
 		gValues.Add(10);
 		bonusGO=new GameObject[gValues.Count];
 		 
-		bonusGO[0]=Instantiate(gameObjectNumbers[(int)gValues[0]],anPos,Quaternion.identity) as GameObject; 
+		bonusGO[0]=Instantiate(gameObjectNumbers[(int)gValues[0]],bonusPos,Quaternion.identity) as GameObject; 
 		float width=bonusGO[0].GetComponent<Renderer>().bounds.size.x;
 		for(int size=1;size<gValues.Count;size++){
-			bonusGO[size]=Instantiate(gameObjectNumbers[(int)gValues[size]],anPos+new Vector3(-width,0,0),Quaternion.identity) as GameObject;
+			bonusGO[size]=Instantiate(gameObjectNumbers[(int)gValues[size]],bonusPos+new Vector3(-width,0,0),Quaternion.identity) as GameObject;
 			width+=bonusGO[size].GetComponent<Renderer>().bounds.size.x;
 		}
 		
@@ -459,7 +459,7 @@ public class Manager : MonoBehaviour {
 			if(PlayerPrefs.GetString(EncryptManager.getInstance().decode("Ox0aHw8qJhMNHQ4L")).CompareTo(EncryptManager.getInstance().decode("PAAaFA=="))==0){
 				AudioSource.PlayClipAtPoint(lockClip, transform.position);
 			}
-			getKQ();
+			clearFullRows();
 			isEndDown=true;
 			Control.isNew=true;
 			StartNewItem();
@@ -478,10 +478,10 @@ public class Manager : MonoBehaviour {
 		SocialManager.Instance.RequestInterstitial();
 	}
 	
-	private void getKQ(){
+	private void clearFullRows(){
 		int i=1;
 		int count=0;
-		Vector3 anPos=Vector3.zero;
+		Vector3 bonusPos=Vector3.zero;
 		while(i<=initI){
 			if(!(gridObjects[i,1] && gridObjects[i,2] && gridObjects[i,3] && gridObjects[i,4] 
 				&& gridObjects[i,5] && gridObjects[i,6] && gridObjects[i,7] && gridObjects[i,8] 
@@ -490,12 +490,12 @@ public class Manager : MonoBehaviour {
 				continue;
 			}
 			count++;
-			numAn++;
+			numClearedRows++;
 			
 			for(int j=1;j<=10;j++){
 				GameObject go=gridObjects[i,j];
 				if(j==5){
-					anPos=go.transform.position; 
+					bonusPos=go.transform.position; 
 				}
 				if(j%2==0){
 					Instantiate(partical,go.transform.position,Quaternion.identity);
@@ -525,7 +525,7 @@ public class Manager : MonoBehaviour {
 			int bonus=count*count;
 			score=score+bonus;
 			drawScore();
-			showBonus(bonus,anPos);
+			showBonus(bonus,bonusPos);
 		}
 	}
 	
@@ -536,7 +536,7 @@ public class Manager : MonoBehaviour {
 	
 	private void countLevel(){
 		for(int i=0;i<levelValues.Length-1;i++){
-			if(numAn >= levelValues[i] && numAn < levelValues[i+1]){
+			if(numClearedRows >= levelValues[i] && numClearedRows < levelValues[i+1]){
 				level=i+1;
 				break;
 			}
