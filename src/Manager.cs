@@ -117,9 +117,6 @@ public class Manager : MonoBehaviour {
 		}
 		
 		
-		int[] nextValues=GetTetrisValue(nextObjectId);
-		
-		
 		int minNextI=1000;
 		int maxNextI=0;
 		
@@ -169,7 +166,7 @@ public class Manager : MonoBehaviour {
 
 		Vector3 center=(GetPosition(minNextI,minNextJ)+GetPosition(maxNextI,maxNextJ))/2;
 		for(int i=0;i<4;i++){
-			nextTetris[i].transform.position+=(new Vector3(0,0,0)-center+GameObject.Find(EncryptManager.getInstance().decode("Kh0XLgkdIREE")).transform.position);
+			nextTetris[i].transform.position+=GameObject.Find(EncryptManager.getInstance().decode("Kh0XLgkdIREE")).transform.position-center;
 		}
 	}
 	
@@ -469,7 +466,7 @@ public class Manager : MonoBehaviour {
 	}
 	
 	private void EndGame(){
-		GameObject go=Instantiate(gameOver,GetPosition(10,initJ)+new Vector3(-0.17f,0,0),Quaternion.identity) as GameObject;
+		Instantiate(gameOver,GetPosition(10,initJ)+new Vector3(-0.17f,0,0),Quaternion.identity);
 		isEndGame=true;
 		if(PlayerPrefs.GetString(EncryptManager.getInstance().decode("Ox0aHw8qJhMNHQ4L")).CompareTo(EncryptManager.getInstance().decode("PAAaFA=="))==0){
 			AudioSource.PlayClipAtPoint(gameOverClip, transform.position);
@@ -551,8 +548,7 @@ public class Manager : MonoBehaviour {
 	
 	public void goRight(){
 		curJ++;
-		bool canMove=this.canMove();
-		if(canMove){
+		if(canMove()){
 			resetPosition();
 		}
 		else{
@@ -565,8 +561,7 @@ public class Manager : MonoBehaviour {
 	
 	public void goLeft(){
 		curJ--;
-		bool canMove=this.canMove();
-		if(canMove){
+		if(canMove()){
 			resetPosition();
 		}
 		else{
