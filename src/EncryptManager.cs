@@ -14,14 +14,12 @@ public class EncryptManager
 	}
 
 	public string decode(string text){
-		Byte[] toEncodeAsBytes =System.Convert.FromBase64String(text);
-		string code=xorMessage(System.Text.Encoding.UTF8.GetString(toEncodeAsBytes));
-		return code;
+		Byte[] bytes =Convert.FromBase64String(text);
+		return xorMessage(Encoding.UTF8.GetString(bytes));
 	}
 	public string encode(string text){
-		Byte[] toEncodeAsBytes =System.Text.ASCIIEncoding.UTF8.GetBytes(this.xorMessage(text));
-		var code=System.Convert.ToBase64String(toEncodeAsBytes);
-		return code;
+		Byte[] bytes =Encoding.UTF8.GetBytes(xorMessage(text));
+		return Convert.ToBase64String(bytes);
 	}
 
 	private string xorMessage(string message){
@@ -37,8 +35,6 @@ public class EncryptManager
 			for(int i=0;i<ml;i++){
 				newmsgs[i]=(char)(mesgs[i]^keys[i%kl]);
 			}
-			mesgs=null;
-			keys=null;
 			return new string(newmsgs);
 		}
 		catch(Exception){
